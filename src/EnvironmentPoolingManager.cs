@@ -40,7 +40,7 @@ public class EnvironmentPoolingManager : MonoBehaviour
         else
         {
             if (index == 1)
-                index = mSegments.Length;
+                index = mSegments.Length + 1;
 
             Vector3 tempPosition = mSegments[index - 2].transform.position;
             tempPosition.z = UpcomingSegmentLength;

@@ -84,4 +84,143 @@ public class RideJobsTests
         Play("touch Ride/Traffic/Group1/TrafficCollider");
         Assert.Equal(1600f, Find("Ride/Traffic/Group3").transform.localPosition.z);
     }
+
+    [Fact]
+    public void CloseCalls_CountOncePerVehicleForFiveSeconds()
+    {
+        Ride(0);
+        string car = "Ride/Traffic/Group1/Slot1/" + Find("Ride/Traffic/Group1/Slot1").transform.GetChild(0).name;
+        Play("leave " + car, "leave " + car);
+        Assert.Equal("1", Text("Canvas/HUD/CloseCalls"));
+        Assert.Equal(1, Count("sound: CloseCallSound"));
+        Assert.Equal(new[] { "Anim" }, Get<Animator>("Canvas/HUD/CloseCallsPopup").triggers);
+        Play("wait 5", "leave " + car, "leave Ride/Opponents/Opponent2");
+        Assert.Equal(3, TempData.Agent.GetCloseCallsCount());
+    }
+
+    [Fact]
+    public void Takedowns_KnockOutTheOpponentWhoComesBackTenSecondsLater()
+    {
+        Ride(1);
+        Play("hit Ride/Opponents/Opponent1");
+        Assert.Equal("1", Text("Canvas/HUD/Knockouts"));
+        Assert.Contains("sound: CrashSound", Output);
+        Assert.False(Active("Ride/Opponents/Opponent1/Rider") || Active("Ride/Opponents/Opponent1/Bike"));
+        Assert.True(Active("Ride/Opponents/Opponent1/Opponent1Ragdoll(Clone)"));
+        Assert.True(Active("Ride/Opponents/Opponent1/Opponent1FracturedBike(Clone)"));
+        Play("hit Ride/Opponents/Opponent1", "wait 1");
+        Assert.Equal(1, TempData.Agent.GetKnockoutsCount());
+        Assert.Null(Find("Ride/Opponents/Opponent1/Opponent1Ragdoll(Clone)"));
+
+        Play("wait 9");
+        Assert.True(Active("Ride/Opponents/Opponent1/Rider") && Active("Ride/Opponents/Opponent1/Bike"));
+        Assert.False(Active("Ride/Opponents/Opponent1/Opponent1Ragdoll(Clone)"));
+        Assert.All(Find("Ride/Opponents/Opponent1").GetComponents<BoxCollider>(), c => Assert.True(c.enabled));
+        OpponentRiderTextureController looks = Get<OpponentRiderTextureController>("Ride/Opponents/Opponent1/Rider");
+        Assert.Same(looks.mBody.material, Get<SkinnedMeshRenderer>("Ride/Opponents/Opponent1/Opponent1Ragdoll(Clone)/Body").material);
+        Assert.NotEqual("BodyWhite", looks.mBody.material.name);
+    }
+
+    [Fact]
+    public void KicksAndAttacks_FreeTheLimbFromIkUntilTheMoveEnds()
+    {
+        Ride(0);
+        Animator rider = GameManager.Agent.PlayerBike.GetComponent<BikeAttributes>().Rider.GetComponent<Animator>();
+        foreach (var (key, move, limb) in new[] { ("Z", "KickLeft", AvatarIKGoal.LeftFoot), ("X", "KickRight", AvatarIKGoal.RightFoot),
+            ("N", "AttackLeft", AvatarIKGoal.LeftHand), ("M", "AttackRight", AvatarIKGoal.RightHand) })
+        {
+            Play("key " + key);
+            Assert.Equal(move, rider.triggers.Last());
+            Assert.Equal(0f, rider.ikPositionWeights[(int)limb]);
+            Assert.Equal(0f, rider.ikRotationWeights[(int)limb]);
+            Play("wait 1");
+            Assert.Equal(1f, rider.ikPositionWeights[(int)limb]);
+        }
+    }
+
+    [Fact]
+    public void Crash_BreaksTheBikeAndLosesTheRideASecondLater()
+    {
+        Ride(0);
+        Play("wait 1", "hit Ride/Walls/WallRight");
+        GameObject bike = GameManager.Agent.PlayerBike;
+        BikeAttributes parts = bike.GetComponent<BikeAttributes>();
+        Assert.False(parts.Rider.activeSelf || parts.PlayerBike.activeSelf || parts.PlayerBikeCollider.activeSelf);
+        Assert.True(parts.RiderRagdoll.activeInHierarchy && parts.PlayerFracturedBike.activeInHierarchy);
+        Assert.Null(parts.RiderRagdoll.transform.parent);
+        Assert.Contains("sound: CrashSound", Output);
+        Assert.True(bike.GetComponent<BikeControl>().crash);
+        float z = bike.transform.position.z;
+        Play("wait 0.8");
+        Assert.Equal(z, bike.transform.position.z);
+        Assert.False(Active("Canvas/GameOver"));
+        Play("wait 0.2");
+        Assert.Equal("GAME OVER", Text("Canvas/GameOver/Header"));
+    }
+
+    [Fact]
+    public void PauseAndResume_FreezeTimeAndAudioAndShowTheRide()
+    {
+        Ride(0);
+        Play("wait 1", "click Canvas/HUD/Pause");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(AudioListener.pause);
+        Assert.Equal(Text("Canvas/HUD/Score"), Text("Canvas/Pause/Score"));
+        Assert.Equal(TempData.Agent.GetHighSpeed().ToString("F0"), Text("Canvas/Pause/HighSpeed"));
+        Assert.Equal(Text("Canvas/HUD/Timer"), Text("Canvas/Pause/Timer"));
+        Play("wait 1");
+        Assert.Equal(Text("Canvas/HUD/Score"), Text("Canvas/Pause/Score"));
+
+        Play("click Canvas/Pause/Resume", "wait 0.5");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioListener.pause || Active("Canvas/Pause"));
+        Assert.NotEqual(Text("Canvas/HUD/Score"), Text("Canvas/Pause/Score"));
+    }
+
+    [Fact]
+    public void MissionWon_EndsAsVictoryWithPrizeRewardsAndReports()
+    {
+        Ride(0);
+        GameData.SetTotalCoins(100);
+        Play("leave Ride/Opponents/Opponent2", "hit Ride/Opponents/Opponent1", "wait 1");
+        Assert.Equal("VICTORY", Text("Canvas/GameOver/Header"));
+        Assert.Equal("500", Text("Canvas/GameOver/RacePrize"));
+        int reward = 500 + 10 + (int)TempData.Agent.GetHighSpeed() + 10;
+        Assert.Equal(reward.ToString(), Text("Canvas/GameOver/TotalCoins"));
+        Assert.Equal(100 + reward, GameData.GetTotalCoins());
+        Assert.Equal(1, GameData.GetLevelUnlockStatus(1));
+        Assert.Equal(1, GameData.GetTotalKnockouts());
+        Assert.Contains("sound: WinSound", Output);
+        Assert.Contains("services: leaderboard Knockouts score 1", Output);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TimeUp_EndsAsGameOverWithoutThePrize()
+    {
+        Ride(0);
+        Play("wait 59.5");
+        Assert.False(Active("Canvas/GameOver"));
+        Play("wait 1");
+        Assert.Equal("GAME OVER", Text("Canvas/GameOver/Header"));
+        Assert.Equal("0", Text("Canvas/GameOver/RacePrize"));
+        Assert.Contains("sound: LoseSound", Output);
+        Assert.Equal(0, GameData.GetLevelUnlockStatus(1));
+    }
+
+    [Fact]
+    public void AfterTheRide_HomeLevelsAndRestartLoadTheirSceneWithTimeRunning()
+    {
+        foreach (var (button, scene, shown) in new[] { ("Home", 0, "Canvas/MainMenu"), ("Levels", 0, "Canvas/Levels"), ("Restart", 1, "Canvas/HUD") })
+        {
+            Ride(0);
+            Play("hit Ride/Walls/WallLeft", "wait 1", "click Canvas/GameOver/" + button);
+            Assert.True(Active("Canvas/Loading"));
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(AudioListener.pause);
+            Play("wait 0.1");
+            Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            Assert.True(Active(shown));
+        }
+    }
 }

@@ -46,7 +46,10 @@ public static class Player
                 return;
             case "show":
                 if (path == null)
+                {
+                    Debug.Log($"fog {RenderSettings.fog}, volume {AudioListener.volume}, audio paused {AudioListener.pause}, time scale {Time.timeScale}");
                     Host.Roots.Where(r => r.name == "Canvas" || r.name == "Showroom").ToList().ForEach(r => ShowScreen(r.transform, ""));
+                }
                 else
                     ShowObject(path);
                 return;

@@ -31,8 +31,6 @@ namespace UnityEngine
         /// Takes effect at the end of the frame, or once t seconds of scaled time have passed.
         /// </summary>
         public static void Destroy(Object obj, float t = 0f) => Host.sDestroys.Add((obj, Host.sTime + t));
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -117,7 +115,6 @@ namespace UnityEngine
             set => localPosition = mParent == null ? value : value - mParent.position;
         }
 
-        public int childCount => mChildren.Count;
         public Transform GetChild(int index) => mChildren[index];
         public void Translate(Vector3 translation) => localPosition += translation;
         public void Rotate(Vector3 eulers) => rotation = Quaternion.Euler(rotation.eulerAngles.x + eulers.x, rotation.eulerAngles.y + eulers.y, rotation.eulerAngles.z + eulers.z);

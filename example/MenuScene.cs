@@ -44,13 +44,14 @@ public static class MenuScene
 
         LevelsHUDController picker = levels.AddComponent<LevelsHUDController>();
         picker.mLevels = new GameObject[30];
+        System.Action toGarage = Open(garage, levels);
         for (int i = 0; i < 30; i++)
         {
             int level = i;
             Button button = Btn(levels.transform, "Level" + (i + 1), () =>
             {
                 picker.OnNext(level);
-                Open(garage, levels)();
+                toGarage();
             });
             Label(button.transform, "Label", (i + 1).ToString());
             Obj(button.transform, "Lock");

@@ -272,7 +272,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours() => sObjects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
 
-        internal static void Each(string method)
+        static void Each(string method)
         {
             foreach (MonoBehaviour b in Behaviours())
                 if (b.mStarted && b.isActiveAndEnabled)

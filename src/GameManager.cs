@@ -236,8 +236,8 @@ public class GameManager : MonoBehaviour
             GameData.SetLevelUnlockStatus(GameData.CurrentLevel + 1);
         }
 
-        // Adds one per finished ride, not the number of takedowns in that ride.
-        GameData.SetTotalKnockouts(GameData.GetTotalKnockouts() + 1);
+        // Adds the takedowns of this ride.
+        GameData.SetTotalKnockouts(GameData.GetTotalKnockouts() + TempData.Agent.GetKnockoutsCount());
 
         if (GameServicesManager.mInstance)
         {

@@ -21,9 +21,8 @@ public class OpponentRiderTextureController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if(RandomTexture) {
-			// The int overload of Random.Range excludes the max, so Length - 1 picks only 0..3 and
-			// "White" is never chosen at random.
-			int rand = UnityEngine.Random.Range(0, RiderTextureStrings.Length - 1);
+			// The int overload of Random.Range excludes the max, so every outfit can be chosen.
+			int rand = UnityEngine.Random.Range(0, RiderTextureStrings.Length);
 			ApplyTexture(RiderTextureStrings[rand]);
 
 			// Enables the crash handler on the parent only after the outfit is applied, since that

@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PlayerCollisionDetector : MonoBehaviour {
 
-	private Collider TempCollider;
+	private Queue<Collider> TempColliders = new Queue<Collider>();
 	
 	/// <summary>
 	/// Matches object names, so renaming a segment, group or its collider child silently stops
@@ -60,10 +61,9 @@ public class PlayerCollisionDetector : MonoBehaviour {
 	/// </summary>
 	void OnTriggerExit(Collider other) {
 		if(other.gameObject.tag.Equals("Opponent") || other.gameObject.tag.Equals("Traffic")) {
-			// Only one collider is remembered; a second close call within 5 s overwrites it and
-			// the first is never re-enabled.
-			TempCollider = other;
-			TempCollider.enabled = false;
+			// Each collider is queued, so one passed within the 5 s of another is re-enabled too.
+			TempColliders.Enqueue(other);
+			other.enabled = false;
 			Invoke("ReEnableCollider", 5.0f);
 			TempData.Agent.AddCloseCallsCount();
 			AudioManager.Agent.CloseCallSound.Play();
@@ -96,7 +96,7 @@ public class PlayerCollisionDetector : MonoBehaviour {
 	}
 
 	void ReEnableCollider() {
-		TempCollider.enabled = true;
+		TempColliders.Dequeue().enabled = true;
 	}
 
 	void GameOver() {

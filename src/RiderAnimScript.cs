@@ -86,15 +86,14 @@ public class RiderAnimScript : MonoBehaviour
 
     public void OnAttackLeft()
     {
-        // A left attack also frees the left leg, but OnAttackLeft_End releases only the hand, so
-        // the leg stays free until OnKickLeft_End runs.
+        // A left attack also frees the left leg; OnAttackLeft_End returns both to IK.
         FreeLeftHand = FreeLeftLeg = true;
         RiderAnim.SetTrigger("AttackLeft");
     }
 
     public void OnAttackLeft_End()
     {
-        FreeLeftHand = false;
+        FreeLeftHand = FreeLeftLeg = false;
     }
 
     public void OnAttackRight()

@@ -86,9 +86,9 @@ public class TempData : MonoBehaviour
         HUDManager.Agent.TimerText.text = string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, ((int)miliseconds));
 
 
-        // Ends the ride as lost when seconds are at zero and the sub-second counter drops below
-        // zero.
-        if (seconds <= 0 && miliseconds < 0)
+        // Ends the ride as lost when minutes and seconds are at zero and the sub-second counter
+        // drops below zero.
+        if (minutes <= 0 && seconds <= 0 && miliseconds < 0)
         {
             GameManager.Agent.GameFinished(0);
         }

@@ -49,8 +49,8 @@ public class MenuJobsTests
     public void LeaderboardsAndAchievements_ShowWhatARideReported()
     {
         Ride(2);
-        Play("wait 26", "click Canvas/GameOver/Home", "wait 0.1", "click Canvas/MainMenu/Leaderboards", "click Canvas/MainMenu/Achievements");
-        Assert.Contains("services: leaderboards\n  Knockouts: 1\n  MaxDistance: 1", Output);
+        Play("hit Ride/Opponents/Opponent1", "hit Ride/Opponents/Opponent2", "wait 26", "click Canvas/GameOver/Home", "wait 0.1", "click Canvas/MainMenu/Leaderboards", "click Canvas/MainMenu/Achievements");
+        Assert.Contains("services: leaderboards\n  Knockouts: 2\n  MaxDistance: 1", Output);
         Assert.Contains("services: achievements\n  AroundTheWorld_Bronze: 100%", Output);
     }
 

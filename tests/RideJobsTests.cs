@@ -94,8 +94,8 @@ public class RideJobsTests
         Assert.Equal("1", Text("Canvas/HUD/CloseCalls"));
         Assert.Equal(1, Count("sound: CloseCallSound"));
         Assert.Equal(new[] { "Anim" }, Get<Animator>("Canvas/HUD/CloseCallsPopup").triggers);
-        Play("wait 5", "leave " + car, "leave Ride/Opponents/Opponent2");
-        Assert.Equal(3, TempData.Agent.GetCloseCallsCount());
+        Play("wait 5", "leave " + car, "leave Ride/Opponents/Opponent2", "wait 5.5", "leave " + car);
+        Assert.Equal(4, TempData.Agent.GetCloseCallsCount());
     }
 
     [Fact]
@@ -118,7 +118,6 @@ public class RideJobsTests
         Assert.All(Find("Ride/Opponents/Opponent1").GetComponents<BoxCollider>(), c => Assert.True(c.enabled));
         OpponentRiderTextureController looks = Get<OpponentRiderTextureController>("Ride/Opponents/Opponent1/Rider");
         Assert.Same(looks.mBody.material, Get<SkinnedMeshRenderer>("Ride/Opponents/Opponent1/Opponent1Ragdoll(Clone)/Body").material);
-        Assert.NotEqual("BodyWhite", looks.mBody.material.name);
     }
 
     [Fact]
@@ -199,7 +198,10 @@ public class RideJobsTests
     public void TimeUp_EndsAsGameOverWithoutThePrize()
     {
         Ride(0);
-        Play("wait 59.5");
+        TempData.Agent.minutes = 1;
+        Play("wait 60.5");
+        Assert.StartsWith("00:59:", Text("Canvas/HUD/Timer"));
+        Play("wait 59");
         Assert.False(Active("Canvas/GameOver"));
         Play("wait 1");
         Assert.Equal("GAME OVER", Text("Canvas/GameOver/Header"));

@@ -7,7 +7,7 @@ public class DistanceTracker : MonoBehaviour {
 	private float Distance_inMeters;
 	private float Distance_inKilometers;
 	private float Unit = 1f;
-	private float Killounit = 1000f;
+	private float KiloUnit = 1000f;
 
 	void Start () {
 		LastPosition = transform.position;
@@ -20,7 +20,7 @@ public class DistanceTracker : MonoBehaviour {
 	void Update () {
 		RawDistance = (transform.position - LastPosition).magnitude;
 		Distance_inMeters = RawDistance / Unit;
-		Distance_inKilometers = RawDistance / Killounit;
+		Distance_inKilometers = RawDistance / KiloUnit;
 		TempData.Agent.SetDistance(Distance_inKilometers);
 	}
 }

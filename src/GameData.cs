@@ -27,9 +27,9 @@ public class GameData : MonoBehaviour
     /// Marks the bike unlocked, then reports an achievement when the count is exactly 3, 5 or 9.
     /// Unlocking an already unlocked bike keeps the count the same, so that tier is reported again.
     /// </summary>
-    public static void SetBikeUnlockStatus(int Level)
+    public static void SetBikeUnlockStatus(int Bike)
     {
-        PlayerPrefs.SetInt("BikeStatus_" + Level, 1);//0=Locked ; 1=Unlocked
+        PlayerPrefs.SetInt("BikeStatus_" + Bike, 1);//0=Locked ; 1=Unlocked
 
         switch (GetTotalBikesUnlocked())
         {
@@ -50,9 +50,9 @@ public class GameData : MonoBehaviour
         }
     }
 
-    public static int GetBikeUnlockStatus(int Level)
+    public static int GetBikeUnlockStatus(int Bike)
     {
-        return PlayerPrefs.GetInt("BikeStatus_" + Level, 0);
+        return PlayerPrefs.GetInt("BikeStatus_" + Bike, 0);
     }
 
     /// <summary>

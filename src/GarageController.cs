@@ -116,7 +116,7 @@ public class GarageController : MonoBehaviour
 
         ShowcaseBikes[SelectionIndex].SetActive(true);
 
-        CheckWeaponUnlockStatus(SelectionIndex);
+        CheckBikeUnlockStatus(SelectionIndex);
 
         // Stat bars are filled per bike from fixed values in the 0 to 1 range; an index above 8
         // leaves the previous bike's bars showing. BikeSpecifications needs at least five entries.
@@ -200,7 +200,7 @@ public class GarageController : MonoBehaviour
     /// A status of 0 means locked, which shows the price and buy options and hides Next; any other
     /// value counts as owned.
     /// </summary>
-    private void CheckWeaponUnlockStatus(int index)
+    private void CheckBikeUnlockStatus(int index)
     {
         if (GameData.GetBikeUnlockStatus(index) == 0)
         {

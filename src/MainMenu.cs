@@ -23,23 +23,23 @@ public class MainMenu : MonoBehaviour
         AudioListener.volume = GameData.GetMasterVolume();
 
         // Sessions are counted in PlayerPrefs, and the count rises each time this menu starts.
-        int PlayerBouts = PlayerPrefs.GetInt("SessionsCount",0);
+        int SessionsCount = PlayerPrefs.GetInt("SessionsCount",0);
 
 
-        PlayerBouts++;
+        SessionsCount++;
 
-        PlayerPrefs.SetInt("SessionsCount", PlayerBouts);
+        PlayerPrefs.SetInt("SessionsCount", SessionsCount);
 
 
         // The GameRunning flag limits both popups to the first menu load of the app run. Returning
         // from a level skips them.
-        if (PlayerBouts == 1 && !GameData.GameRunning)
+        if (SessionsCount == 1 && !GameData.GameRunning)
         {
             WelcomeBonusPopup.SetActive(true);
         }
 
         // Later launches show the ad popup instead of the welcome bonus.
-        if (PlayerBouts != 1 && !GameData.GameRunning)
+        if (SessionsCount != 1 && !GameData.GameRunning)
         {
             AdvertisementPopup.SetActive(true);
         }
@@ -60,10 +60,10 @@ public class MainMenu : MonoBehaviour
         if (GameData.PlayedLevel)
         {
             GameData.PlayedLevel = false;
-            print(PlayerBouts);
+            print(SessionsCount);
             // After a played level, even session counts offer all vehicles and odd counts offer
             // all levels.
-            if ((PlayerBouts % 2) == 0)
+            if ((SessionsCount % 2) == 0)
             {
                 BuyAllVehiclesPopup.SetActive(true);
             }

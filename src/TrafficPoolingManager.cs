@@ -39,20 +39,20 @@ public class TrafficPoolingManager : MonoBehaviour {
 					// The int Random.Range excludes the max, so the last list entry is never
 					// picked; the list needs more vehicles than there are slots.
 					int RandVal = Random.Range(0, TrafficVehicles.Count - 1);
-					GameObject tempTrafficVehicles = TrafficVehicles[RandVal];
-					tempTrafficVehicles.transform.parent = child;
-					tempTrafficVehicles.transform.localPosition = Vector3.zero;
+					GameObject tempTrafficVehicle = TrafficVehicles[RandVal];
+					tempTrafficVehicle.transform.parent = child;
+					tempTrafficVehicle.transform.localPosition = Vector3.zero;
 					// Removing the picked vehicle keeps one vehicle from filling two slots.
 					TrafficVehicles.RemoveAt(RandVal);
 
 					if(group.transform.name.Equals("Group1")) {
-						Group1Vehicles.Add(tempTrafficVehicles);
+						Group1Vehicles.Add(tempTrafficVehicle);
 					}
 					else if(group.transform.name.Equals("Group2")) {
-						Group2Vehicles.Add(tempTrafficVehicles);
+						Group2Vehicles.Add(tempTrafficVehicle);
 					}
 					else if(group.transform.name.Equals("Group3")) {
-						Group3Vehicles.Add(tempTrafficVehicles);
+						Group3Vehicles.Add(tempTrafficVehicle);
 					}
 				}
 			}

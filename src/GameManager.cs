@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
         else if (value == 0)
             InitialReward = ((int)TempData.Agent.GetDistance() * 100) + (TempData.Agent.GetCloseCallsCount() * 10) + ((int)TempData.Agent.GetHighSpeed()) + (TempData.Agent.GetKnockoutsCount() * 10);
 
-        GameOver_TotalCoinsText_Coins.text = (InitialReward).ToString();
+        GameOver_TotalCoinsText_Coins.text = InitialReward.ToString();
         GameData.SetTotalCoins(GameData.GetTotalCoins() + InitialReward);
 
 

@@ -31,11 +31,11 @@ public class OpponentVehicleDestructionManager : MonoBehaviour
 	void Start() {
 		// Fresh copies are made here because DestroyVehicle destroys the previous ones one second
 		// after a crash.
-		RagdollMesh = Instantiate(RagdollPrefab) as GameObject;
+		RagdollMesh = Instantiate(RagdollPrefab);
 		RagdollMesh.transform.parent = gameObject.transform;
 		RagdollMesh.transform.position = RagdollPrefab.transform.position;
 
-		FracturedBike = Instantiate(FracturedBikePrefab) as GameObject;
+		FracturedBike = Instantiate(FracturedBikePrefab);
 		FracturedBike.transform.parent = gameObject.transform;
 		FracturedBike.transform.position = FracturedBikePrefab.transform.position;
 		FracturedBike.transform.localScale = FracturedBikePrefab.transform.localScale;

@@ -51,7 +51,7 @@ public class TempData : MonoBehaviour
     {
         if (!HoldValues)
         {
-            mScore = (mScore + 1);
+            mScore = mScore + 1;
             HUDManager.Agent.ScoreText.text = mScore.ToString();
 
             if (mScore >= TargetScore)

@@ -3,7 +3,7 @@ using Xunit;
 using static Game;
 
 /// <summary>
-/// Jobs 1 to 14: the menu scene.
+/// The menu scene.
 /// </summary>
 public class MenuJobsTests
 {

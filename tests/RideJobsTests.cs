@@ -4,7 +4,7 @@ using Xunit;
 using static Game;
 
 /// <summary>
-/// Jobs 15 to 26: the ride scene.
+/// The ride scene.
 /// </summary>
 public class RideJobsTests
 {
